@@ -101,9 +101,10 @@ public class BotTank : MonoBehaviour {
 		if (Health <= 0) {
 			Health = 0;
 			Instantiate (ExplodeFX, transform.position + new Vector3 (0, 1, 0), Quaternion.identity);
-			// Tanks count against CurrentCars and the same colour counters as cars, chosen by
-			// CarType. Values outside 1 to 4 update no mission counter.
-			cwps.CurrentCars--;
+			// A tank frees its place among CurrentTanks and counts in MissionTankCounter. CarType
+			// also picks a colour counter as for cars; values outside 1 to 4 update none.
+			cwps.CurrentTanks--;
+			cwps.MissionTankCounter++;
 
             if (CarType == 1)
             {

@@ -2,7 +2,7 @@ using UnityEngine;
  
 /// <summary>
 /// Flies along its local forward axis. It is destroyed after Timer seconds or on its first hit on a
-/// car, heli or building.
+/// car, heli, building or tank.
 /// </summary>
 public class FireBallNew : MonoBehaviour {
  
@@ -40,6 +40,10 @@ public class FireBallNew : MonoBehaviour {
     }
     else if(col.CompareTag("Building")){
 	  col.GetComponent<Building>().Damage(Power);
+      Destroy(this.gameObject);
+    }
+    else if(col.CompareTag("Tank")){
+      col.GetComponent<BotTank>().Damage(Power);
       Destroy(this.gameObject);
     }
 

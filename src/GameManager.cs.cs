@@ -224,6 +224,7 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.SetInt("PENERGY", playerInfo.PENERGY);
 		if(playerInfo.PFOOD<50)
 			playerInfo.PFOOD = 50;
+		PlayerPrefs.SetInt("PFOOD", playerInfo.PFOOD);
 		//Сохраняем данные игры
 		PlayerPrefs.SetInt("XP", playerInfo.XP);
 		PlayerPrefs.SetInt("PLEVEL", playerInfo.PLEVEL);

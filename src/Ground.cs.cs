@@ -45,7 +45,7 @@ public void OnTriggerExit(Collider col){
     CW.HeliHave = false;
   }
   if(col.CompareTag("TankTrigger")){
-    CW.HeliHave = false;
+    CW.TankHave = false;
   }
 
   if((!col.CompareTag("Bullet"))&&(!col.CompareTag("TankTrigger"))&&(!col.CompareTag("HeliTrigger"))) // HeliTrigger

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on the player's "Cap" object, which PlayerController looks up.
+/// </summary>
+public class EnemyTrig : MonoBehaviour {
+
+}
