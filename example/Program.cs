@@ -53,8 +53,8 @@ public static class Program
     public static void Click(string objectName, string componentMethod, string arg = null)
     {
         string[] cm = componentMethod.Split('.');
-        Component c = GameObject.Find(objectName).GetComponent(cm[0]);
-        MethodInfo m = c.GetType().GetMethod(cm[1]);
+        Component c = GameObject.Find(objectName)?.GetComponent(cm[0]) ?? throw new ArgumentException("no active object " + objectName + " with " + cm[0]);
+        MethodInfo m = c.GetType().GetMethod(cm[1]) ?? throw new ArgumentException("no public method " + componentMethod);
         Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
         object[] args = p == null ? null : new[] { p == typeof(string) ? arg : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture) };
         try

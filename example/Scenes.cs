@@ -123,7 +123,7 @@ public static class Scenes
         Box(Obj("Ground", null, 0, 47.5f, 190), 400, 1, 400);
         Box(Obj("BotFish", null, 0, 48.5f, -17, "food"), 1, 1, 1);
         Box(Obj("TankZone", null, 0, 55, 10, "TankTrigger"), 100, 20, 20, true);
-        Box(Obj("HeliZone", null, 0, 60, 70, "HeliTrigger"), 200, 30, 100, true);
+        Box(Obj("HeliZone", null, 0, 60, 80, "HeliTrigger"), 200, 30, 100, true);
 
         // The road: a loop of waypoints; the side at x = 0 runs toward the player.
         float[,] road = { { 0, 10 }, { 15, 10 }, { 30, 10 }, { 30, 35 }, { 30, 60 }, { 15, 60 }, { 0, 60 }, { 0, 35 } };

@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Host
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
+        static readonly List<GameObject> destroyQueue = new List<GameObject>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -48,12 +48,13 @@ namespace UnityEngine
 
         static void LoadNow(int index)
         {
+            var (name, build) = scenes[index];
             foreach (GameObject go in objects.ToArray()) Remove(go);
             touching.Clear();
             destroyQueue.Clear();
-            Scene = scenes[index].name;
+            Scene = name;
             building = true;
-            scenes[index].build();
+            build();
             building = false;
             foreach (GameObject go in objects.ToArray()) Wake(go);
         }
@@ -109,6 +110,12 @@ namespace UnityEngine
 
         static IEnumerable<GameObject> Tree(GameObject root) =>
             new[] { root }.Concat(root.transform.children.SelectMany(c => Tree(c.gameObject)));
+
+        internal static void Destroy(GameObject go)
+        {
+            if (inFrame) destroyQueue.Add(go);
+            else Remove(go);
+        }
 
         static void Remove(GameObject root)
         {

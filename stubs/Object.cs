@@ -15,10 +15,10 @@ namespace UnityEngine
             return Host.Clone(original, position, rotation);
         }
 
-        /// <summary>Destroys the object and its children at the end of the frame.</summary>
+        /// <summary>Destroys the object and its children at the end of the frame, or at once outside one.</summary>
         public static void Destroy(GameObject obj)
         {
-            Host.destroyQueue.Add(obj);
+            Host.Destroy(obj);
         }
 
         public static T FindObjectOfType<T>()
