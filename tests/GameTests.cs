@@ -215,10 +215,12 @@ public class GameTests : SceneTest
         player.position = new Vector3(0, 48, 70);
         Run(11);
         Assert.Equal((15, 2, 2), (cw.MaxHelis, cw.CurrentHelis, Tagged("Heli")));
-        Run(15);
+        // The helis fire their first volleys before the tanks of the zone fire theirs.
+        Run(4.5f);
+        Assert.True(Tagged("Bullet") > 0 || pc.healthCurrent < 300);
+        Run(10);
         BotHeli heli = GameObject.FindGameObjectsWithTag("Heli")[0].GetComponent<BotHeli>();
         Assert.InRange(heli.transform.position.y - player.position.y, 4.5f, 7.5f);
-        Assert.True(pc.healthCurrent < 300);
 
         int helis = cw.CurrentHelis;
         heli.Damage(200);
@@ -246,7 +248,9 @@ public class GameTests : SceneTest
         Run(11);
         Assert.Equal((2, 2), (cw.CurrentTanks, Tagged("Tank")));
         BotTank tank = GameObject.FindGameObjectsWithTag("Tank")[0].GetComponent<BotTank>();
+        Vector3 start = tank.transform.position;
         Run(6);
+        Assert.True(Vector3.Distance(start, tank.transform.position) > 10);
         Vector3 toPlayer = player.position - tank.Turret.transform.position, aim = tank.Turret.transform.forward;
         Assert.True((aim.x * toPlayer.x + aim.z * toPlayer.z) / new Vector3(toPlayer.x, 0, toPlayer.z).magnitude > 0.999f);
         Assert.True(Tagged("Bullet") > 0 || pc.healthCurrent < 100);
