@@ -19,7 +19,7 @@ public static class Scenes
     static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
-        go.transform.SetParent(parent?.transform, false);
+        go.transform.SetParent(parent?.transform);
         go.transform.localPosition = new Vector3(x, y, z);
         return go;
     }

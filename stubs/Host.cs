@@ -119,7 +119,7 @@ namespace UnityEngine
 
         static void Remove(GameObject root)
         {
-            root.transform.SetParent(null, false);
+            root.transform.SetParent(null);
             foreach (GameObject go in Tree(root).ToArray())
             {
                 go.destroyed = true;
@@ -216,7 +216,7 @@ namespace UnityEngine
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localRotation = source.transform.localRotation;
             go.transform.localScale = source.transform.localScale;
-            go.transform.SetParent(parent, false);
+            go.transform.SetParent(parent);
             foreach (Component c in source.components.Where(c => !(c is Transform)))
             {
                 var n = (Component)Activator.CreateInstance(c.GetType());

@@ -14,18 +14,12 @@ namespace UnityEngine
 
         public Transform parent => parentTransform;
 
-        public void SetParent(Transform p, bool worldPositionStays)
+        /// <summary>Keeps the local position, rotation and scale.</summary>
+        public void SetParent(Transform p)
         {
-            Vector3 pos = position;
-            Quaternion rot = rotation;
             parentTransform?.children.Remove(this);
             parentTransform = p;
             p?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-            }
         }
 
         public Vector3 position
