@@ -89,12 +89,10 @@ namespace UnityEngine
                     b.started = true;
                     Send(b, "Start");
                 }
-            foreach (MonoBehaviour b in live)
-                if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
+            Call(live, "Update");
             foreach (Rigidbody rb in Live<Rigidbody>().ToArray()) rb.Step(Time.deltaTime);
             Triggers();
-            foreach (MonoBehaviour b in Live<MonoBehaviour>().ToArray())
-                if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "LateUpdate");
+            Call(Live<MonoBehaviour>().ToArray(), "LateUpdate");
             inFrame = false;
             foreach (GameObject go in destroyQueue.ToArray()) Remove(go);
             destroyQueue.Clear();
@@ -104,6 +102,13 @@ namespace UnityEngine
                 pendingLoad = -1;
                 LoadNow(index);
             }
+        }
+
+        // Behaviours that have started and are still enabled, alive and active when their turn comes.
+        static void Call(MonoBehaviour[] behaviours, string message)
+        {
+            foreach (MonoBehaviour b in behaviours)
+                if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
         static IEnumerable<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
