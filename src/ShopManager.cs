@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Runs the garage shop: browsing, buying in order, selecting and upgrading vehicles. Money lives
-/// in this field and is written to "MONEY" only on save.
+/// in this field, read from "MONEY" on load and written back on save.
 /// </summary>
 public class ShopManager : MonoBehaviour
 {
@@ -364,6 +364,7 @@ public class ShopManager : MonoBehaviour
 
 
 
+        money = PlayerPrefs.GetInt("MONEY");
         idStart = PlayerPrefs.GetInt("idSelected");
         // selectCar adds its argument to id, so the saved index acts as an offset here.
         selectCar(idStart);

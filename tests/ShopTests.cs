@@ -9,7 +9,7 @@ public class ShopTests : SceneTest
     [Fact]
     public void M1_OpeningTheShopLoadsPrefsAndShowsTheSelectedVehicle()
     {
-        Load("menu", ("one_first", 2), ("two_second", 1), ("SecondBarCost", 450), ("idSelected", 1), ("BOUGHT_ITEMS", 1));
+        Load("menu", ("one_first", 2), ("two_second", 1), ("SecondBarCost", 450), ("idSelected", 1), ("BOUGHT_ITEMS", 1), ("MONEY", 300));
         Assert.Equal((100, 100), (PlayerPrefs.GetInt("healthMax"), PlayerPrefs.GetInt("energyMax")));
         Assert.Equal((2, 1, 1), (shop.Stats[0].itemlvl[0], shop.Stats[1].itemlvl[1], shop.id));
         Assert.Equal(new[] { 150, 450, 150, 150 }, shop.Stats[0].costs);
@@ -17,7 +17,7 @@ public class ShopTests : SceneTest
         Assert.Equal("MAX:5", shop.Stats[1].barMax[0].text);
         Run(0.1f);
         Assert.Equal((0f, 0.2f, "150"), (shop.barFirst.fillAmount, shop.barSecond.fillAmount, shop.barFirstCount.text));
-        Assert.Equal(("BOUGHT", "SELECTED", "0"), (Cost, shop.buttonShopText.text, shop.moneyText.text));
+        Assert.Equal(("BOUGHT", "SELECTED", "300"), (Cost, shop.buttonShopText.text, shop.moneyText.text));
     }
 
     [Fact]
