@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,14 +56,7 @@ public static class Program
         MethodInfo m = c.GetType().GetMethod(cm[1]) ?? throw new ArgumentException("no public method " + componentMethod);
         Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
         object[] args = p == null ? null : new[] { p == typeof(string) ? arg : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture) };
-        try
-        {
-            m.Invoke(c, args);
-        }
-        catch (TargetInvocationException e)
-        {
-            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-        }
+        m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
 
     static string ShowGame()

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -186,14 +185,7 @@ namespace UnityEngine
             var key = (c.GetType(), message);
             if (!messages.TryGetValue(key, out MethodInfo m))
                 messages[key] = m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            try
-            {
-                m?.Invoke(c, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            m?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         /// <summary>Clones the hierarchy with its components' fields; references into the original's
