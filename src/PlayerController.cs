@@ -267,8 +267,6 @@ public class PlayerController : MonoBehaviour
 		// PlayerPrefs.GetInt returns 0 for a missing key, so a 0 max falls back to 100 below.
 		healthMax = PlayerPrefs.GetInt ("healthMax");
 		energyMax = PlayerPrefs.GetInt ("energyMax");
-		healthCurrent = PlayerPrefs.GetInt ("healthMax");
-		energyCurrent = PlayerPrefs.GetInt ("energyMax");
 	
 		if (healthMax == 0) {
 			healthMax = 100;
@@ -285,6 +283,9 @@ public class PlayerController : MonoBehaviour
 		gm = GameObject.Find ("GameManager").GetComponent<GameManager> ();
 		gm.LoadPlayerData ();
 	
+		// Health, energy and food go on from playerInfo, as Win, a death or the last save left them.
+		healthCurrent = gm.playerInfo.PHEALTH;
+		energyCurrent = gm.playerInfo.PENERGY;
 		foodCurrent = gm.playerInfo.PFOOD;
 		airCurrent = 100;
 	

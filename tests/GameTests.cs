@@ -10,8 +10,9 @@ public class GameTests : SceneTest
     {
         Load("game", ("healthMax", 150), ("PFOOD", 30), ("idSelected", 1), ("Regeneration", 2));
         Host.Frame(1f / 60);
-        Assert.Equal((150, 150, 100, 0, 30), (pc.healthMax, pc.healthCurrent, pc.energyMax, pc.energyCurrent, pc.foodCurrent));
-        Assert.Equal((0, 2, 1f), (gm.playerInfo.XP, pc.Regeneration, pc.barHealth.fill.fillAmount));
+        // A first run starts from the loader's health 40 and energy 80.
+        Assert.Equal((150, 40, 100, 80, 30), (pc.healthMax, pc.healthCurrent, pc.energyMax, pc.energyCurrent, pc.foodCurrent));
+        Assert.Equal((0, 2, 40f / 150), (gm.playerInfo.XP, pc.Regeneration, pc.barHealth.fill.fillAmount));
         Assert.True(pc.playerMeshs[1].activeSelf && !pc.playerMeshs[0].activeSelf);
         Assert.NotNull(GameObject.Find("TUTOR1"));
         // Four cars seeded on waypoints 0, 2, 4 and 6, one more on the first tick.
@@ -25,10 +26,10 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G1_NoSavedHealthRestartsAt25()
+    public void G1_NoSavedMaxStillStartsFromTheSavedHealth()
     {
-        Load("game", ("PLEVEL", 3));
-        Assert.Equal((100, 25, 2), (pc.healthMax, pc.healthCurrent, gm.playerInfo.PLEVEL));
+        Load("game", ("PLEVEL", 3), ("PHEALTH", 60), ("PENERGY", 90));
+        Assert.Equal((100, 60, 90, 3), (pc.healthMax, pc.healthCurrent, pc.energyCurrent, gm.playerInfo.PLEVEL));
     }
 
     [Fact]
@@ -211,7 +212,7 @@ public class GameTests : SceneTest
     [Fact]
     public void G9_HelisComeInTheHeliZoneChaseFireAndFall()
     {
-        LoadGame(("healthMax", 300));
+        LoadGame(("healthMax", 300), ("PHEALTH", 300));
         player.position = new Vector3(0, 48, 70);
         Run(11);
         Assert.Equal((15, 2, 2), (cw.MaxHelis, cw.CurrentHelis, Tagged("Heli")));
@@ -434,13 +435,13 @@ public class GameTests : SceneTest
     public void G19_LevelFlowSavesAndLoadsThePlayer()
     {
         LoadGame(("LevelCurrent", 1));
-        pc.foodCurrent = 70;
+        (pc.healthCurrent, pc.energyCurrent, pc.foodCurrent) = (60, 85, 70);
         Run(0.1f);
         gm.playerInfo.XP = 40;
         Click("PlayerController.Win");
         Click("GameManager.LevelNext");
         Assert.Equal(("game", 1f, 2, 2), (Host.Scene, Time.timeScale, PlayerPrefs.GetInt("LevelCurrent"), gm.playerInfo.LevelCurrent));
-        Assert.Equal((70, 0), (pc.foodCurrent, gm.playerInfo.XP));
+        Assert.Equal((60, 85, 70, 0), (pc.healthCurrent, pc.energyCurrent, pc.foodCurrent, gm.playerInfo.XP));
 
         gm.playerInfo.XP = 30;
         Click("GameManager.LevelRestart");

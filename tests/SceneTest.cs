@@ -23,9 +23,9 @@ public abstract class SceneTest
         Application.LoadLevel(scene);
     }
 
-    /// <summary>The game as the menu leaves it: health and energy max saved at 100.</summary>
+    /// <summary>The game as the menu leaves it, health and energy max saved at 100, for a player saved at full health and energy.</summary>
     protected static void LoadGame(params (string key, int value)[] prefs) =>
-        Load("game", new[] { ("healthMax", 100), ("energyMax", 100) }.Concat(prefs).ToArray());
+        Load("game", new[] { ("healthMax", 100), ("energyMax", 100), ("PHEALTH", 100), ("PENERGY", 100) }.Concat(prefs).ToArray());
 
     protected static void Run(float seconds) => Host.Run(seconds);
     protected static void Click(string method, string arg = null) => Program.Click(method.StartsWith("ShopManager") ? "ShopManager" : "GameManager", method, arg);
