@@ -249,7 +249,7 @@ public class ShopManager : MonoBehaviour
                     Box[id].count = 0;
                     Box[id].bought = true;
 
-                    GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pSetEventStr("Buy Item Item name" + Box[id].ToString());
+                    GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pSetEventStr("Buy Item Item name" + Box[id].GlobalItem.name);
                 }
 
                 if (Box[id].bought == true)
@@ -322,8 +322,7 @@ public class ShopManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Levels load for vehicles 0 and 1 only. One set of cost keys is applied to whichever id is
-    /// current.
+    /// Levels load for every vehicle. The one set of cost keys is applied to the selected vehicle.
     /// </summary>
     public void LoadPlayerPrefs()
     {
@@ -338,6 +337,18 @@ public class ShopManager : MonoBehaviour
         Stats[1].itemlvl[1] = PlayerPrefs.GetInt("two_second");
         Stats[1].itemlvl[2] = PlayerPrefs.GetInt("two_third");
         Stats[1].itemlvl[3] = PlayerPrefs.GetInt("two_fourth");
+        // Vehicles after the second keep their levels under their number, e.g. "3_first".
+        for (int i = 2; i < Stats.Length; i++)
+        {
+            Stats[i].itemlvl[0] = PlayerPrefs.GetInt((i + 1) + "_first");
+            Stats[i].itemlvl[1] = PlayerPrefs.GetInt((i + 1) + "_second");
+            Stats[i].itemlvl[2] = PlayerPrefs.GetInt((i + 1) + "_third");
+            Stats[i].itemlvl[3] = PlayerPrefs.GetInt((i + 1) + "_fourth");
+        }
+
+        idStart = PlayerPrefs.GetInt("idSelected");
+        // selectCar adds its argument to id, so the saved index acts as an offset here.
+        selectCar(idStart);
 
         Stats[id].costs[0] = PlayerPrefs.GetInt("FirstBarCost");
         Stats[id].costs[1] = PlayerPrefs.GetInt("SecondBarCost");
@@ -365,11 +376,11 @@ public class ShopManager : MonoBehaviour
 
 
         money = PlayerPrefs.GetInt("MONEY");
-        idStart = PlayerPrefs.GetInt("idSelected");
-        // selectCar adds its argument to id, so the saved index acts as an offset here.
-        selectCar(idStart);
-        // Only the index stored in BOUGHT_ITEMS is marked owned. Saving writes idStart there.
-        Box[PlayerPrefs.GetInt("BOUGHT_ITEMS")].bought = true;
+        // Vehicles are bought in order, so every one up to the index in BOUGHT_ITEMS is owned.
+        for (int i = 0; i <= PlayerPrefs.GetInt("BOUGHT_ITEMS"); i++)
+        {
+            Box[i].bought = true;
+        }
      
     }
 
@@ -397,13 +408,30 @@ public class ShopManager : MonoBehaviour
         PlayerPrefs.SetInt("two_second", Box[1].GlobalItem.GetComponent<statbox>().itemlvl[1]);
         PlayerPrefs.SetInt("two_third", Box[1].GlobalItem.GetComponent<statbox>().itemlvl[2]);
         PlayerPrefs.SetInt("two_fourth", Box[1].GlobalItem.GetComponent<statbox>().itemlvl[3]);
+        // Vehicles after the second, under their number, e.g. "3_first".
+        for (int i = 2; i < Box.Length; i++)
+        {
+            PlayerPrefs.SetInt((i + 1) + "_first", Box[i].GlobalItem.GetComponent<statbox>().itemlvl[0]);
+            PlayerPrefs.SetInt((i + 1) + "_second", Box[i].GlobalItem.GetComponent<statbox>().itemlvl[1]);
+            PlayerPrefs.SetInt((i + 1) + "_third", Box[i].GlobalItem.GetComponent<statbox>().itemlvl[2]);
+            PlayerPrefs.SetInt((i + 1) + "_fourth", Box[i].GlobalItem.GetComponent<statbox>().itemlvl[3]);
+        }
 
 
         PlayerPrefs.SetInt("FirstBarCost", Stats[id].costs[0]);
         PlayerPrefs.SetInt("SecondBarCost", Stats[id].costs[1]);
         PlayerPrefs.SetInt("ThirdBarCost", Stats[id].costs[2]);
         PlayerPrefs.SetInt("FourthBarCost", Stats[id].costs[3]);
-        PlayerPrefs.SetInt("BOUGHT_ITEMS", idStart);
+        // Vehicles are bought in order, so the last one owned stands for all before it.
+        int lastBought = 0;
+        for (int i = 0; i < Box.Length; i++)
+        {
+            if (Box[i].bought == true)
+            {
+                lastBought = i;
+            }
+        }
+        PlayerPrefs.SetInt("BOUGHT_ITEMS", lastBought);
         PlayerPrefs.SetInt("idSelected", idStart);
         PlayerPrefs.SetInt("MONEY", money);
         // Flushes all keys written above to disk.

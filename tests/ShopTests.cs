@@ -12,11 +12,12 @@ public class ShopTests : SceneTest
         Load("menu", ("one_first", 2), ("two_second", 1), ("SecondBarCost", 450), ("idSelected", 1), ("BOUGHT_ITEMS", 1), ("MONEY", 300));
         Assert.Equal((100, 100), (PlayerPrefs.GetInt("healthMax"), PlayerPrefs.GetInt("energyMax")));
         Assert.Equal((2, 1, 1), (shop.Stats[0].itemlvl[0], shop.Stats[1].itemlvl[1], shop.id));
-        Assert.Equal(new[] { 150, 450, 150, 150 }, shop.Stats[0].costs);
-        Assert.True(shop.Box[1].bought && shop.Box[1].GlobalItem.activeSelf && !shop.Box[0].GlobalItem.activeSelf);
+        Assert.Equal(new[] { 150, 450, 150, 150 }, shop.Stats[1].costs);
+        Assert.Equal(150, shop.Stats[0].costs[1]);
+        Assert.True(shop.Box[0].bought && shop.Box[1].bought && shop.Box[1].GlobalItem.activeSelf && !shop.Box[0].GlobalItem.activeSelf);
         Assert.Equal("MAX:5", shop.Stats[1].barMax[0].text);
         Run(0.1f);
-        Assert.Equal((0f, 0.2f, "150"), (shop.barFirst.fillAmount, shop.barSecond.fillAmount, shop.barFirstCount.text));
+        Assert.Equal((0f, 0.2f, "150", "450"), (shop.barFirst.fillAmount, shop.barSecond.fillAmount, shop.barFirstCount.text, shop.barSecondCount.text));
         Assert.Equal(("BOUGHT", "SELECTED", "300"), (Cost, shop.buttonShopText.text, shop.moneyText.text));
     }
 
@@ -49,6 +50,13 @@ public class ShopTests : SceneTest
 
         Application.LoadLevel("game");
         Assert.True(gm.PLC.playerMeshs[1].activeSelf);
+
+        // Going back to the first vehicle keeps the second one owned.
+        Application.LoadLevel("menu");
+        Click("ShopManager.selectCar", "1");
+        Click("ShopManager.BuyCar");
+        Application.LoadLevel("menu");
+        Assert.Equal((0, true), (shop.id, shop.Box[1].bought));
     }
 
     [Fact]
