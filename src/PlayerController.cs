@@ -142,8 +142,6 @@ public class PlayerController : MonoBehaviour
 	
 		animals = GameObject.FindGameObjectsWithTag ("Animal");
 	
-		int idm = gm.playerInfo.LevelCurrent;
-	
 		// The tutorial shows only on the first run. Later runs hide TUTOR1.
 		if (PlayerPrefs.HasKey("Tut")) 
 		{
@@ -651,7 +649,7 @@ public class PlayerController : MonoBehaviour
 					}
 				} else {
 					// Steering under water stays disabled until the dive delay from tswmt has run
-					// out. Sinking at 608 is 2 units/s when there is no upward input.
+					// out. Sinking is 2 units/s when there is no upward input.
 					if (tswmt == 0) {
 						player.transform.Translate (transform.forward * Mathf.Abs (gm.JoyPos.y) * Time.deltaTime * 5);
 						player.transform.Translate (Vector3.up * runSpeed * gm.JoyPos.y * Time.deltaTime * 1);
@@ -811,7 +809,7 @@ public class PlayerController : MonoBehaviour
 		trForward.localScale = trforlocalscale;
 		trft += Time.deltaTime;
 		// For a single frame each second, the forward trigger's depth is flattened to 0.01. The
-		// next frame restores it at 752.
+		// next frame restores it.
 		if (trft > 1) {
 			trft = 0;
 			trForward.localScale = new Vector3 (trforlocalscale.x, trforlocalscale.y, 0.01f);
@@ -902,10 +900,10 @@ public class PlayerController : MonoBehaviour
 	
 	void LateUpdate ()
 	{
-		// Runs the whole per-frame pass only while the game state is 0. Order matters:
+		// Runs the whole per-frame pass only while the game state is Play. Order matters:
 		// AnimalEvents reads eatf before AnimUpd counts it down, and AnimUpd comes after movement
 		// so its ATTACK and idle overrides decide the final animation for the frame.
-		if ((int)gm.gameState == 0) {
+		if (gm.gameState == GameManager.GameState.Play) {
 			gm.JoyUpdate ();
 			UpdateStats ();
 			AnimalEvents ();
