@@ -96,10 +96,10 @@ public class ShopManager : MonoBehaviour
 
         // Fill is level over max, e.g. 2 of 5 gives 0.4. The division is in float, so a max of 0
         // gives Infinity or NaN rather than an exception.
-        barFirst.fillAmount = (float)(Stats[id].itemlvl[0]) / (float)(Stats[id].itemlvlmax[0]);
-        barSecond.fillAmount = (float)(Stats[id].itemlvl[1]) / (float)(Stats[id].itemlvlmax[1]);
-        barThird.fillAmount = (float)(Stats[id].itemlvl[2]) / (float)(Stats[id].itemlvlmax[2]);
-        barFourth.fillAmount = (float)(Stats[id].itemlvl[3]) / (float)(Stats[id].itemlvlmax[3]);
+        barFirst.fillAmount = (float)Stats[id].itemlvl[0] / Stats[id].itemlvlmax[0];
+        barSecond.fillAmount = (float)Stats[id].itemlvl[1] / Stats[id].itemlvlmax[1];
+        barThird.fillAmount = (float)Stats[id].itemlvl[2] / Stats[id].itemlvlmax[2];
+        barFourth.fillAmount = (float)Stats[id].itemlvl[3] / Stats[id].itemlvlmax[3];
 
         barFirstCount.text = Stats[id].costs[0].ToString();
         barSecondCount.text = Stats[id].costs[1].ToString();
@@ -301,9 +301,9 @@ public class ShopManager : MonoBehaviour
         }
 
         // Hide every vehicle and image, then show only the current one.
-        foreach (Garage Box in Box)
+        foreach (Garage garage in Box)
         {
-            Box.GlobalItem.SetActive(false);
+            garage.GlobalItem.SetActive(false);
         }
 
         foreach (GameObject obj in Image)
